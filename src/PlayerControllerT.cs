@@ -4,7 +4,7 @@ using UnityEngine;
 /// Reads UserInput, drives Animator parameters and applies movement in FixedUpdate. The on* flags
 /// come from animator state callbacks.
 /// </summary>
-public class PlayerController : MonoBehaviour
+public class PlayerControllerT : MonoBehaviour
 {
     public GameObject player;
     [Header("----- 摩擦材质设置 -----")]
@@ -17,6 +17,10 @@ public class PlayerController : MonoBehaviour
     public float jumpVelocity = 5f;
     public float duckVelocity = 2f;
     public CapsuleCollider cpc;
+    /// <summary>
+    /// The flame that carries Effect; inactive until a skill starts.
+    /// </summary>
+    public GameObject skillEffect;
     private Rigidbody rig;
     private Vector3 planarVec;
     private Vector3 thrustVec;
@@ -197,6 +201,27 @@ public class PlayerController : MonoBehaviour
         onHit = true;
         pi.inputEnabled = false;
         planarVec = Vector3.zero;
+    }
+
+    /// <summary>
+    /// Skills start only from the free state "ground". Skill 1 is the transformation, during which
+    /// UIManager skips its input.
+    /// </summary>
+    public bool UseSkill(int value)
+    {
+        if (!AnimState("ground"))
+            return false;
+        anim.SetTrigger("skill" + value);
+        skillEffect.SetActive(true);
+        if (value == 1)
+            UIManager._instance.isInTrans = true;
+        return true;
+    }
+
+    public void OnSkillExit()
+    {
+        skillEffect.SetActive(false);
+        UIManager._instance.isInTrans = false;
     }
 
     public void IssueTrigger(string TriggerName)

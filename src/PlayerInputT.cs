@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PlayerInput : UserInput
+public class PlayerInputT : UserInput
 {
     [Header("----- 按键设置 -----")]
     public string keyUp = "w";
@@ -23,6 +23,47 @@ public class PlayerInput : UserInput
     private MyButton buttonMR = new MyButton();
     private MyButton buttonMM = new MyButton();
     private float timer;
+
+    private void Awake()
+    {
+        UpdateKeyName();
+    }
+
+    /// <summary>
+    /// A binding saved in PlayerPrefs under a settings field's name replaces the current one only
+    /// when its key exists. attack and defense hold mouse labels, which become button numbers.
+    /// </summary>
+    public void UpdateKeyName()
+    {
+        if (PlayerPrefs.HasKey("up")) keyUp = PlayerPrefs.GetString("up");
+        if (PlayerPrefs.HasKey("down")) keyDown = PlayerPrefs.GetString("down");
+        if (PlayerPrefs.HasKey("left")) keyLeft = PlayerPrefs.GetString("left");
+        if (PlayerPrefs.HasKey("right")) keyRight = PlayerPrefs.GetString("right");
+        if (PlayerPrefs.HasKey("jog")) keyJog = PlayerPrefs.GetString("jog");
+        if (PlayerPrefs.HasKey("jump")) keyJump = PlayerPrefs.GetString("jump");
+        if (PlayerPrefs.HasKey("sprint")) keySprint = PlayerPrefs.GetString("sprint");
+        if (PlayerPrefs.HasKey("attack")) mouseL = ToMouseButton(PlayerPrefs.GetString("attack"), mouseL);
+        if (PlayerPrefs.HasKey("defense")) mouseR = ToMouseButton(PlayerPrefs.GetString("defense"), mouseR);
+    }
+
+    /// <summary>
+    /// CustomButton's mouse labels 左键, 右键 and 中键 are buttons 0, 1 and 2; any other label keeps
+    /// the current button.
+    /// </summary>
+    private int ToMouseButton(string label, int current)
+    {
+        switch (label)
+        {
+            case "左键":
+                return 0;
+            case "右键":
+                return 1;
+            case "中键":
+                return 2;
+            default:
+                return current;
+        }
+    }
 
     private void Update()
     {

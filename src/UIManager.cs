@@ -155,7 +155,7 @@ public class UIManager : MonoBehaviour
                     pickItemSlotUI.StorageItem(pickItem.Item);
                     // StorageItem adds one, so Amount - 1 restores the rest. Example: 5 held gives
                     // 1 + 4 back in the original slot.
-                    pickItemSlotUI.GetComponentInChildren<ItemUI>().AddAmount(pickItem.Amount - 1, isNotProps: true);
+                    pickItemSlotUI.GetComponentInChildren<ItemUI>(true).AddAmount(pickItem.Amount - 1, isNotProps: true);
                     isPickItem = false;
                     pickItem.Hide();
                 }
@@ -209,7 +209,7 @@ public class UIManager : MonoBehaviour
                     {
                         ////放回原来位置
                         pickItemSlotUI.StorageItem(pickItem.Item);
-                        pickItemSlotUI.GetComponentInChildren<ItemUI>().AddAmount(pickItem.Amount - 1, isNotProps: true);
+                        pickItemSlotUI.GetComponentInChildren<ItemUI>(true).AddAmount(pickItem.Amount - 1, isNotProps: true);
                         isPickItem = false;
                         pickItem.Hide();
                     }
@@ -229,7 +229,7 @@ public class UIManager : MonoBehaviour
                     {
                         ////放回原来位置
                         pickItemSlotUI.StorageItem(pickItem.Item);
-                        pickItemSlotUI.GetComponentInChildren<ItemUI>().AddAmount(pickItem.Amount - 1,  isNotProps: true);
+                        pickItemSlotUI.GetComponentInChildren<ItemUI>(true).AddAmount(pickItem.Amount - 1,  isNotProps: true);
                         isPickItem = false;
                         pickItem.Hide();
                     }
@@ -351,8 +351,8 @@ public class UIManager : MonoBehaviour
     //抓取物品
     public void PickUpItem(Item item, int amount)
     {
-        pickItem.SetItem(item, amount);
         pickItem.Show();
+        pickItem.SetItem(item, amount);
         isPickItem = true;
         toolTip.Hide();
     }

@@ -40,9 +40,15 @@ namespace UnityEngine
         static bool building;
         internal static Material cameraImage;
 
-        /// <summary>A fresh engine: no objects, scenes or prefabs, the clock at 0, Random reseeded.</summary>
+        /// <summary>A fresh engine: no objects, scenes or prefabs, the clock at 0, Random reseeded.
+        /// Objects of the engine before count as destroyed.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in roots.SelectMany(r => r.Tree(true)).ToList())
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             scenes.Clear();
             resources.Clear();
             roots = new List<GameObject>();
