@@ -409,7 +409,7 @@ public static class Layout
         ShopPanel sp = shop.AddComponent<ShopPanel>();
         sp.itemArray = new[] { 1001, 1003, 1005, 2001, 3001, 3005, 4001, 4002 };
         sp.isBtn = true;
-        Label("Text", UI("Coin", shop.transform).transform, "");
+        sp.coinText = Label("Text", UI("Coin", shop.transform).transform, "");
         Slots<CommoditySlot>(shop.transform, 8);
         Btn("Close", shop.transform, sp.HidePanel);
 

@@ -279,8 +279,8 @@ public class CustomButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
     }
 
     /// <summary>
-    /// Each release toggles listening. When it starts, temp keeps the last label this component
-    /// chose so a cancelling click can restore it.
+    /// Each release toggles listening. When it starts, temp keeps the label shown so a cancelling
+    /// click can restore it.
     /// </summary>
     public void OnPointerUp(PointerEventData eventData)
     {
@@ -291,7 +291,7 @@ public class CustomButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
         else
         {
             isSelecting = true;
-            temp = text;
+            temp = inputField.text;
             text = "";
         }
     }

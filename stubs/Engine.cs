@@ -369,7 +369,7 @@ namespace UnityEngine
             string text = $"{where}: {e}";
             Errors.Add(text);
             Debug.LogError(text);
-            Console.Error.WriteLine("error: " + text);
+            Console.Error.WriteLine($"error: {where}: {e.GetType().Name}: {e.Message} {e.StackTrace?.Split('\n')[0].Trim()}");
         }
 
         static object Convert(object value, Type to)

@@ -93,6 +93,7 @@ namespace UnityEngine
                 foreach (Rigidbody rb in go.components.OfType<Rigidbody>())
                     rb.Step(dt);
             List<Collider> all = Colliders();
+            Separate(all);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
@@ -108,6 +109,26 @@ namespace UnityEngine
             foreach (var pair in now.ToList())
                 Tell(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
             touching = now;
+        }
+
+        /// <summary>Solid colliders of different rigidbodies don't pass through each other: the
+        /// rigidbodies are pushed apart sideways until they touch.</summary>
+        static void Separate(List<Collider> all)
+        {
+            List<Collider> solid = all.Where(c => !c.isTrigger).ToList();
+            for (int i = 0; i < solid.Count; i++)
+                for (int j = i + 1; j < solid.Count; j++)
+                {
+                    Rigidbody ra = solid[i].GetComponentInParent<Rigidbody>(), rb = solid[j].GetComponentInParent<Rigidbody>();
+                    float gap = Gap(solid[i], solid[j]);
+                    if (gap >= 0f || ra == rb) continue;
+                    Vector3 d = solid[j].Shape().bottom - solid[i].Shape().bottom;
+                    d.y = 0f;
+                    d = d == Vector3.zero ? Vector3.right : d.normalized;
+                    float share = ra != null && rb != null ? 0.5f : 1f;
+                    if (ra != null) ra.position -= d * (-gap * share);
+                    if (rb != null) rb.position += d * (-gap * share);
+                }
         }
 
         static void Tell((Collider a, Collider b) pair, string message)
