@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         internal string stateName, stateTag;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
         public bool IsName(string name) => name == stateName || name == "Base Layer." + stateName;
         public bool IsTag(string tag) => tag == stateTag;
     }
@@ -23,7 +22,7 @@ namespace UnityEngine
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    public enum AnimatorConditionMode { If, IfNot, Greater, Less, Equals, NotEqual }
+    public enum AnimatorConditionMode { If, IfNot, Equals }
 
     /// <summary>A named state: its tag, its length in seconds (0: it stays), its behaviours, its
     /// animation events and its root motion (local units a second).</summary>
@@ -85,8 +84,6 @@ namespace UnityEngine
             transitions.Add(t);
             return t;
         }
-
-        public AnimatorState this[string name] => states.First(s => s.name == name);
     }
 
     public class Animator : Behaviour
@@ -122,7 +119,6 @@ namespace UnityEngine
 
         public float GetFloat(string name) => values.TryGetValue(name, out float v) ? v : 0f;
         public void SetInteger(string name, int value) => values[name] = value;
-        public int GetInteger(string name) => (int)GetFloat(name);
         public void SetBool(string name, bool value) => values[name] = value ? 1f : 0f;
         public bool GetBool(string name) => GetFloat(name) != 0f;
         public void SetTrigger(string name) => triggers.Add(name);
@@ -133,7 +129,6 @@ namespace UnityEngine
         {
             stateName = current?.name,
             stateTag = current?.tag,
-            length = current?.length ?? 0f,
             normalizedTime = current == null || current.length <= 0f ? 0f : time / current.length
         };
 
@@ -158,10 +153,7 @@ namespace UnityEngine
             {
                 case AnimatorConditionMode.If: return triggers.Contains(c.parameter) || v != 0f;
                 case AnimatorConditionMode.IfNot: return v == 0f;
-                case AnimatorConditionMode.Greater: return v > c.threshold;
-                case AnimatorConditionMode.Less: return v < c.threshold;
-                case AnimatorConditionMode.Equals: return v == c.threshold;
-                default: return v != c.threshold;
+                default: return v == c.threshold;
             }
         }
 

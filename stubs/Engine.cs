@@ -100,9 +100,6 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>An object that Resources.Load gives under that name.</summary>
-        public static void AddResource(string name, Object obj) => resources[name] = obj;
-
         internal static Object Resource(string name) => resources.TryGetValue(name, out Object o) ? o : null;
 
         /// <summary>Loads a scene at once (the start); scripts load through SceneManager.</summary>

@@ -77,7 +77,7 @@ namespace UnityEngine
         public static bool anyKeyDown => down.Count > 0;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

@@ -26,7 +26,6 @@ namespace UnityEngine
         }
 
         public void SetColor(string name, Color value) => colors[name] = value;
-        public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : default(Color);
 
         internal string Describe()
         {

@@ -55,8 +55,6 @@ namespace UnityEngine
         internal bool active = true, persistent;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>With RectTransform among the types, the object's transform is a RectTransform.</summary>
         public GameObject(string name, params Type[] types)
         {
@@ -155,7 +153,6 @@ namespace UnityEngine
         public override string name { get => owner.name; set => owner.name = value; }
         public bool CompareTag(string t) => owner.tag == t;
         public T GetComponent<T>() => owner.GetComponent<T>();
-        public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);

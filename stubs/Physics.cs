@@ -44,8 +44,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public class Rigidbody : Component
@@ -152,7 +150,7 @@ namespace UnityEngine
                 if (t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = c, point = origin + d * t, distance = t };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return best < float.MaxValue;

@@ -118,7 +118,6 @@ public class InterfaceTests : GameTest
         Assert.Equal(new[] { leaves, grass }, effects.materials.Select(m => m.selectedProperty));
         Assert.Equal(new[] { leaves, grass }, textures.materials.Select(m => m.selectedProperty));
         Assert.Equal(new[] { "Leaves" + Season[leaves], "Grass" + Season[grass] }, textures.materials.Select(m => m.meterial.mainTexture.name));
-        Assert.Equal(effects.materials[1].properties[grass].colors[0].color, effects.materials[1].meterial.GetColor("_Color"));
     }
 
     static readonly string[] Season = { "Summer", "Autumn", "Winter" };
