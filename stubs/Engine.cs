@@ -170,11 +170,12 @@ namespace UnityEngine
             pendingInput.Clear();
             foreach (Action a in input) a();
             EventSystems.Pointer.Flush();
-            foreach (MonoBehaviour mb in Running(false))
-            {
-                mb.started = true;
-                Call(mb, "Start");
-            }
+            foreach (MonoBehaviour mb in scripts.ToList())
+                if (!mb.started && Runs(mb))
+                {
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
             Send("FixedUpdate");
             Physics.Step(Time.deltaTime);
             Send("Update");
@@ -199,13 +200,13 @@ namespace UnityEngine
             LoadPending();
         }
 
-        static IEnumerable<MonoBehaviour> Running(bool started) =>
-            scripts.Where(mb => !mb.destroyed && mb.started == started && mb.enabled && mb.gameObject.activeInHierarchy).ToList();
+        /// <summary>Checked as each script's turn comes: one before it may have turned it off.</summary>
+        static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
 
         static void Send(string message)
         {
-            foreach (MonoBehaviour mb in Running(true))
-                if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
+            foreach (MonoBehaviour mb in scripts.ToList())
+                if (mb.started && Runs(mb))
                     Call(mb, message);
         }
 
