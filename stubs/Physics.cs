@@ -91,15 +91,15 @@ namespace UnityEngine
                 foreach (Rigidbody rb in go.components.OfType<Rigidbody>())
                     rb.Step(dt);
             List<Collider> all = Colliders();
-            Separate(all);
+            Dictionary<Collider, Rigidbody> body = all.ToDictionary(c => c, c => c.GetComponentInParent<Rigidbody>());
+            Separate(all, body);
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    Rigidbody ba = a.GetComponentInParent<Rigidbody>(), bb = b.GetComponentInParent<Rigidbody>();
-                    if (ba != null && ba == bb) continue;
+                    if (body[a] != null && body[a] == body[b]) continue;
                     if (Gap(a, b) < 0f) now.Add((a, b));
                 }
             foreach (var pair in touching.Where(p => !now.Contains(p) && all.Contains(p.Item1) && all.Contains(p.Item2)).ToList())
@@ -111,13 +111,13 @@ namespace UnityEngine
 
         /// <summary>Solid colliders of different rigidbodies don't pass through each other: the
         /// rigidbodies are pushed apart sideways until they touch.</summary>
-        static void Separate(List<Collider> all)
+        static void Separate(List<Collider> all, Dictionary<Collider, Rigidbody> body)
         {
             List<Collider> solid = all.Where(c => !c.isTrigger).ToList();
             for (int i = 0; i < solid.Count; i++)
                 for (int j = i + 1; j < solid.Count; j++)
                 {
-                    Rigidbody ra = solid[i].GetComponentInParent<Rigidbody>(), rb = solid[j].GetComponentInParent<Rigidbody>();
+                    Rigidbody ra = body[solid[i]], rb = body[solid[j]];
                     float gap = Gap(solid[i], solid[j]);
                     if (gap >= 0f || ra == rb) continue;
                     Vector3 d = solid[j].Shape().bottom - solid[i].Shape().bottom;
