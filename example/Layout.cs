@@ -67,13 +67,17 @@ public static class Layout
 
     static Image Picture(string name, Transform parent) => UI(name, parent).AddComponent<Image>();
 
-    static void Btn(string name, Transform parent, params UnityAction[] onClick)
+    static GameObject Btn(string name, Transform parent, params UnityAction[] onClick)
     {
         GameObject go = UI(name, parent);
         Button b = go.AddComponent<Button>();
         Label("Text", go.transform, name);
         foreach (UnityAction a in onClick) b.onClick.AddListener(a);
+        return go;
     }
+
+    /// <summary>The target's public method of that name, as a button's listener.</summary>
+    static UnityAction Listener(object target, string method) => (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method);
 
     static T Set<T>(GameObject go, Action<T> set) where T : Component
     {
@@ -270,13 +274,11 @@ public static class Layout
         role.textName = UI("Name", canvas.transform).AddComponent<InputField>();
         foreach (string side in new[] { "Left", "Right", "OK" })
         {
-            GameObject go = UI(side, canvas.transform, typeof(AudioSource));
-            ChooseButton sound = go.AddComponent<ChooseButton>();
-            sound.buttonClip = Clip("click");
-            Button b = go.AddComponent<Button>();
-            Label("Text", go.transform, side);
-            b.onClick.AddListener(side == "Left" ? (UnityAction)role.OnLeftButton : side == "Right" ? role.OnRightButton : role.OnOKButton);
-            b.onClick.AddListener(side == "Left" ? (UnityAction)sound.OnLeftButton : side == "Right" ? sound.OnRightButton : sound.OnOKButton);
+            string method = "On" + side + "Button";
+            GameObject go = Btn(side, canvas.transform, Listener(role, method));
+            go.AddComponent<AudioSource>();
+            ChooseButton sound = Set<ChooseButton>(go, s => s.buttonClip = Clip("click"));
+            go.GetComponent<Button>().onClick.AddListener(Listener(sound, method));
         }
     }
 
