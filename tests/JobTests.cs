@@ -10,6 +10,7 @@ public class JobTests : GameTest
     static bool InState(string name, string state) => Find(name).GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
     static string Label(string path) => Get<Text>(path).text;
     static int Amount(string slot) => Find(slot).transform.childCount == 0 ? 0 : Find(slot).GetComponentInChildren<ItemUI>(true).Amount;
+    static int BagTotal => Enumerable.Range(0, 12).Sum(k => Amount("PlayerHealthCanvas/BagPanel/Slot" + k));
     static int EnemiesHP => Object.FindObjectsOfType<EnemyAI>().Sum(e => e.currentHP);
 
     /// <summary>Through the south portal to beside the camp, then east into it.</summary>
@@ -130,7 +131,7 @@ public class JobTests : GameTest
         Play("press b");
         for (int k = 0; k < 8; k++) Play("press g");
         Assert.Equal("100", Label("PlayerHealthCanvas/BagPanel/Coin/Text"));
-        int items = Enumerable.Range(0, 12).Sum(k => Amount("PlayerHealthCanvas/BagPanel/Slot" + k));
+        int items = BagTotal;
         Assert.Equal(8, items);
         Play("click PlayerHealthCanvas/BagPanel/Slot0", "click PlayerHealthCanvas/BagPanel/Slot11");
         Assert.Equal(0, Amount("PlayerHealthCanvas/BagPanel/Slot0"));
@@ -140,7 +141,7 @@ public class JobTests : GameTest
         Assert.Equal(first, UIManager._instance.pickItem.Item.Name);
         Play("click -");
         Assert.False(UIManager._instance.IsPickItem);
-        Assert.Equal(7, Enumerable.Range(0, 12).Sum(k => Amount("PlayerHealthCanvas/BagPanel/Slot" + k)));
+        Assert.Equal(7, BagTotal);
         Play("hover PlayerHealthCanvas/BagPanel/Slot1/Item(Clone)");
         Assert.True(Find("PlayerHealthCanvas/ToolTip").activeSelf);
     }
@@ -325,7 +326,7 @@ public class JobTests : GameTest
         Assert.StartsWith("scene 03_MainScenes", Screen);
         Assert.Equal(-9f, Find("Player").transform.position.x, 0);
         Assert.Single(Object.FindObjectsOfType<GameManager>());
-        Assert.Equal(1, Enumerable.Range(0, 12).Sum(k => Amount("PlayerHealthCanvas/BagPanel/Slot" + k)));
+        Assert.Equal(1, BagTotal);
         Play("hold d", "wait 4.5", "release d", "hold w", "wait 1.5", "release w", "press f", "wait 0.1");
         Assert.Equal(25f, Find("Player").transform.position.x, 0);
     }
