@@ -95,12 +95,13 @@ public static class Layout
         return cam;
     }
 
-    static void Collider<T>(GameObject go, float radius, bool trigger) where T : Collider
+    /// <summary>Centred centerY above the object's origin: by default at a body's middle.</summary>
+    static void Collider<T>(GameObject go, float radius, bool trigger, float centerY = 1f) where T : Collider
     {
         T c = go.AddComponent<T>();
         c.isTrigger = trigger;
-        if (c is SphereCollider s) { s.radius = radius; s.center = new Vector3(0f, 1f, 0f); }
-        if (c is CapsuleCollider k) { k.radius = radius; k.center = new Vector3(0f, 1f, 0f); }
+        if (c is SphereCollider s) { s.radius = radius; s.center = new Vector3(0f, centerY, 0f); }
+        if (c is CapsuleCollider k) { k.radius = radius; k.center = new Vector3(0f, centerY, 0f); }
     }
 
     // ----- animator controllers -----
@@ -213,13 +214,12 @@ public static class Layout
         for (int k = 0; k < 2; k++)
             Engine.Prefab("Role" + k, typeof(Animator)).GetComponent<Animator>().runtimeAnimatorController = roleAnim;
 
-        string weapons = System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "WeaponData.json"));
+        string weapons = ((TextAsset)Resources.Load("WeaponData")).text;
         foreach (JsonProperty weapon in JsonDocument.Parse(weapons).RootElement.EnumerateObject())
         {
             GameObject w = Engine.Prefab(weapon.Name);
             w.tag = "Weapon";
-            w.AddComponent<SphereCollider>().isTrigger = true;
-            w.GetComponent<SphereCollider>().radius = 0.6f;
+            Collider<SphereCollider>(w, 0.6f, true, 0f);
         }
     }
 
@@ -490,8 +490,7 @@ public static class Layout
     static void Camp(Vector3 position, GameObject trans, params (Type ai, Vector3 offset)[] enemies)
     {
         GameObject camp = Node("Stronghold", null, position);
-        Collider<SphereCollider>(camp, 12f, true);
-        camp.GetComponent<SphereCollider>().center = Vector3.zero;
+        Collider<SphereCollider>(camp, 12f, true, 0f);
         camp.AddComponent<EnemyStronghold>().trans = trans;
         foreach (var (ai, offset) in enemies)
             Enemy(ai, camp.transform, offset);
@@ -523,8 +522,7 @@ public static class Layout
         model.AddComponent<AIRootMotion>();
         GameObject weapon = Node("Weapon", Node("weaponHandleR", model.transform, new Vector3(0.3f, 1f, 0.8f)).transform, Vector3.zero);
         weapon.tag = "Weapon";
-        Collider<SphereCollider>(weapon, 0.5f, true);
-        weapon.GetComponent<SphereCollider>().center = Vector3.zero;
+        Collider<SphereCollider>(weapon, 0.5f, true, 0f);
         Node("BattleManager", enemy.transform, Vector3.zero, typeof(BattleManager)).GetComponent<CapsuleCollider>().isTrigger = true;
         GameObject find = Node("FindTarget", enemy.transform, Vector3.zero);
         Collider<SphereCollider>(find, 8f, true);
