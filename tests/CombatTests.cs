@@ -9,7 +9,6 @@ public class CombatTests : GameTest
 {
     const string Player = "GameManager/Player", Axe = "Stronghold/AxeMonster";
     const string AxeWeapon = Axe + "/Model/weaponHandleR/Weapon";
-    static StateManager Sm => Get<StateManager>(Player);
     static EnemyAI AxeAI => Get<EnemyAI>(Axe);
     static bool PlayerIn(string state) => Get<PlayerControllerT>(Player).AnimState(state);
 
@@ -41,10 +40,10 @@ public class CombatTests : GameTest
     public void AddHpStaysWithinZeroAndMaxAndKillsAtZero(int value, int hp, bool dead)
     {
         EnterGame();
-        Sm.currentHP = 150;
-        Sm.AddHP(value);
+        Stats.currentHP = 150;
+        Stats.AddHP(value);
         Play("wait 0.1");
-        Assert.Equal(hp, Sm.currentHP);
+        Assert.Equal(hp, Stats.currentHP);
         Assert.Equal(dead, PlayerIn("die"));
     }
 
@@ -54,8 +53,8 @@ public class CombatTests : GameTest
     public void GetMpPaysOnlyWhenThereIsEnough(int cost, bool paid, int mp)
     {
         EnterGame();
-        Assert.Equal(paid, Sm.GetMP(cost));
-        Assert.Equal(mp, Sm.currentMP);
+        Assert.Equal(paid, Stats.GetMP(cost));
+        Assert.Equal(mp, Stats.currentMP);
     }
 
     [Theory]
@@ -65,10 +64,10 @@ public class CombatTests : GameTest
     public void ExpRaisesGradeByGradeTimes100AndCarriesTheRest(int grade, int exp, int gain, int newGrade, int newExp)
     {
         EnterGame();
-        Sm.currenGrade = grade;
-        Sm.exp = exp;
-        Sm.UpdateExp(gain);
-        Assert.Equal((newGrade, newExp), (Sm.currenGrade, Sm.exp));
+        Stats.currenGrade = grade;
+        Stats.exp = exp;
+        Stats.UpdateExp(gain);
+        Assert.Equal((newGrade, newExp), (Stats.currenGrade, Stats.exp));
     }
 
     // The player's blow is the sword's 10 + StateManager's 10; a skill adds grade / 10 of it.
@@ -77,7 +76,7 @@ public class CombatTests : GameTest
     public void SkillBlowAddsTheGradeMargin(int grade, int damage)
     {
         Enter();
-        Sm.currenGrade = grade;
+        Stats.currenGrade = grade;
         Get<ActorManager>(Axe).Damage(Get<Weaponcontroller>(Player + "/Model/weaponHandleR"), true, true, true);
         Assert.Equal(AxeAI.maxHP - damage, AxeAI.currentHP);
     }
@@ -120,7 +119,7 @@ public class CombatTests : GameTest
         Enter();
         Turn(Axe, Player, offset);
         Strike(AxeWeapon, Player);
-        Assert.Equal(lands ? 200 - AxeAI.ATK : 200, Sm.currentHP);
+        Assert.Equal(lands ? 200 - AxeAI.ATK : 200, Stats.currentHP);
     }
 
     // The player (in defense or not) looks playerOffset to the side of the enemy, which looks
@@ -138,7 +137,7 @@ public class CombatTests : GameTest
         Turn(Axe, Player, enemyOffset);
         Strike(AxeWeapon, Player);
         Play("wait 0.04");
-        Assert.Equal(blocked ? 200 : 200 - AxeAI.ATK, Sm.currentHP);
+        Assert.Equal(blocked ? 200 : 200 - AxeAI.ATK, Stats.currentHP);
         Assert.Equal(blocked, PlayerIn("blocked"));
     }
 
@@ -165,7 +164,7 @@ public class CombatTests : GameTest
         Play("wait " + gap);
         Turn(Axe, Player, 0f);
         Strike(AxeWeapon, Player);
-        Assert.Equal(200 - hits * AxeAI.ATK, Sm.currentHP);
+        Assert.Equal(200 - hits * AxeAI.ATK, Stats.currentHP);
     }
 
     [Fact]
@@ -176,7 +175,7 @@ public class CombatTests : GameTest
         Assert.True(PlayerIn("duck"));
         Turn(Axe, Player, 0f);
         Strike(AxeWeapon, Player);
-        Assert.Equal(200, Sm.currentHP);
+        Assert.Equal(200, Stats.currentHP);
     }
 
     [Theory]
@@ -187,7 +186,7 @@ public class CombatTests : GameTest
         for (int k = 0; k < 5 && SceneManager.GetActiveScene().name != "03_MainScenes"; k++) Engine.Step();
         // Built and awake; the camp's Start runs in the next frame.
         Assert.Equal("03_MainScenes", SceneManager.GetActiveScene().name);
-        Sm.currenGrade = grade;
+        Stats.currenGrade = grade;
         EnemyAI[] enemies = Get<EnemyStronghold>("Stronghold").enemyAIs.ToArray();
         var layout = enemies.Select(e => (hp: e.maxHP, e.exp, e.ATK, e.DEF, e.grade)).ToArray();
         Play("wait 0.02");

@@ -29,6 +29,7 @@ public abstract class GameTest
     protected static GameObject Find(string path) => Host.Find(path);
     protected static T Get<T>(string path) => Host.Find(path).GetComponent<T>();
     protected static string Screen => Engine.Describe();
+    protected static StateManager Stats => Get<StateManager>("Player");
 
     /// <summary>From the title through the role choice into 03_MainScenes.</summary>
     protected void EnterGame(int role = 0, string name = "Hero")

@@ -6,7 +6,6 @@ using Xunit;
 /// <summary>One test a job, played as a player plays it through example/.</summary>
 public class JobTests : GameTest
 {
-    static StateManager Stats => Get<StateManager>("Player");
     static bool InState(string name, string state) => Find(name).GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
     static string Label(string path) => Get<Text>(path).text;
     static int Amount(string slot) => Find(slot).transform.childCount == 0 ? 0 : Find(slot).GetComponentInChildren<ItemUI>(true).Amount;
