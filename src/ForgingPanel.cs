@@ -109,6 +109,7 @@ public class ForgingPanel : Panel
                 // 跟根据公式得到的结果，添加到背包
                 UIManager._instance.bp.StorageItem(formula.ResID);
                 // 将锻造台中，被用光的材料删除
+                int need1 = formula.Item1Amount, need2 = formula.Item2Amount;
                 foreach (SlotUI slot in slotList)
                 {
                     if(slot.transform.childCount > 0)
@@ -117,14 +118,17 @@ public class ForgingPanel : Panel
                         // 判断，如果是公式中的第一个材料
                         if(itemUI.Item.ID == formula.Item1ID)
                         {
-                            // 对公式中第一个材料的数量减去“公式中第一个材料的数量”
-                            itemUI.AddAmount(-formula.Item1Amount,true);
+                            // A recipe spread over several stacks takes from each only what it still needs.
+                            int used = Mathf.Min(need1, itemUI.Amount);
+                            need1 -= used;
+                            itemUI.AddAmount(-used,true);
                         }
                         // 判断，如果是公式中的第二个材料ID
                         else if(itemUI.Item.ID == formula.Item2ID)
                         {
-                            // 对公式中第二个材料的数量减去“公式中第二个材料的数量”
-                            itemUI.AddAmount(-formula.Item2Amount,true);
+                            int used = Mathf.Min(need2, itemUI.Amount);
+                            need2 -= used;
+                            itemUI.AddAmount(-used,true);
                         }
                         // Emptied stacks are destroyed; stacks whose id is not in the formula keep
                         // their amount.

@@ -74,6 +74,7 @@ public class InterfaceTests : GameTest
     // (4002) forge a helm. Every stack goes from the bag to the forge, then Forge.
     [Theory]
     [InlineData(3)]
+    [InlineData(51)]
     public void ForgingTakesTheRecipeOnceAndTheQuickItemFollows(int ore)
     {
         EnterGame();
