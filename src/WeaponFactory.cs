@@ -16,7 +16,7 @@ public class WeaponFactory
 
         //实例化武器
         GameObject weapon = Object.Instantiate(Resources.Load(weaponName) as GameObject, Vector3.zero, Quaternion.identity);
-        weapon.AddComponent<WeaponData>().ATK= weaponDB.weaponData[weaponName]["ATK"].Count;
+        weapon.AddComponent<WeaponData>().ATK= (int)weaponDB.weaponData[weaponName]["ATK"].f;
         //设置武器信息
         return weapon;
     }

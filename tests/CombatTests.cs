@@ -224,5 +224,6 @@ public class CombatTests : GameTest
         Transform hand = Find(Player + "/Model/weaponHandleR").transform;
         Assert.Equal((1, held + "(Clone)"), (hand.childCount, hand.GetChild(0).name));
         Assert.Equal(atk, hand.GetComponent<Weaponcontroller>().wd.ATK);
+        Assert.Equal(atk, new WeaponFactory(new DataBase()).CreateWeapon(held).GetComponent<WeaponData>().ATK);
     }
 }
