@@ -23,7 +23,7 @@ public class FindTarget : MonoBehaviour
             // position, and any collider in between blocks sight.
             Physics.Raycast(transform.position + Vector3.up, dir, out hit);
             //判断目标的方向向量，和自身的正方向之间的夹角
-            if (Vector3.Angle(transform.forward, dir) < visualField * 0.5f && (hit.collider).tag=="Player"&&!ai.isReturn)
+            if (Vector3.Angle(transform.forward, dir) < visualField * 0.5f && hit.collider != null && (hit.collider).tag=="Player"&&!ai.isReturn)
             {
                 ai.playerInSight = true;
                 ai.target = other.gameObject;
