@@ -310,12 +310,12 @@ public class UIManager : MonoBehaviour
           
     }
     /// <summary>
-    /// The first instance persists across scenes. Later ones remove only this component, not their
-    /// GameObject.
+    /// The first instance on an object tagged "UM" persists across scenes. Others remove only this
+    /// component, not their GameObject.
     /// </summary>
     void CheckSingle()
     {
-        if (_instance == null)
+        if (_instance == null && this.tag == "UM")
         {
             _instance = this;
             DontDestroyOnLoad(gameObject);
