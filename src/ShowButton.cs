@@ -50,7 +50,11 @@ public class ShowButton : MonoBehaviour
  
             // Clearing the flag lets UIManager.Update handle input again.
             UIManager._instance.isOnDialog=false;
-            Destroy(uiBar.gameObject);
+            // A portal has already destroyed the prompt when the player jumps away through it.
+            if (uiBar != null)
+            {
+                Destroy(uiBar.gameObject);
+            }
         }
     }
     public GameObject btnUIPrefab;
