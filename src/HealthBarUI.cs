@@ -49,6 +49,11 @@ public class HealthBarUI : MonoBehaviour
             if(canvas.renderMode == RenderMode.WorldSpace)
             {
                 // 如果当前的Canvas.renderMode为WorldSpace，就实例化血条UI
+                // A bar from an earlier enable or another world-space canvas is replaced, not left behind.
+                if (uiBar != null)
+                {
+                    Destroy(uiBar.gameObject);
+                }
                 uiBar = Instantiate(healthUIPrefab,canvas.transform).transform;
                 uiBar.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(width,height);
                 // 获取血条ui的两个image
