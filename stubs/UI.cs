@@ -110,6 +110,8 @@ namespace UnityEngine.EventSystems
 
         internal static void MoveTo(GameObject target) => queue.Add(() =>
         {
+            // A hidden object can't be pointed at: the pointer is then over nothing.
+            if (target != null && !target.activeInHierarchy) target = null;
             if (target == Over) return;
             GameObject old = Over;
             Over = target;
