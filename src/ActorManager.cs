@@ -17,8 +17,7 @@ public class ActorManager : MonoBehaviour
 
     void Awake()
     {
-        GameObject gameObject = transform.Find("BattleManager").gameObject;
-        bm = Bind<BattleManager>(gameObject);
+        bm = Bind<BattleManager>(transform.Find("BattleManager").gameObject);
         if (isAI)
         {
             ea = GetComponent<EnemyAI>();
@@ -28,7 +27,7 @@ public class ActorManager : MonoBehaviour
         {
             pc = GetComponent<PlayerControllerT>();
             wm = Bind<WeaponManager>(pc.player);
-            sm = Bind<StateManager>(base.gameObject);
+            sm = Bind<StateManager>(gameObject);
         }
     }
 
