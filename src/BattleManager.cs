@@ -31,13 +31,13 @@ public class BattleManager : IActorManagerInterface
             return;
         // Anything tagged "Weapon" must have a Weaponcontroller on itself or a parent.
         Weaponcontroller weapon = col.GetComponentInParent<Weaponcontroller>();
-        GameObject gameObject1 = weapon.wm.am.gameObject;
-        GameObject gameObject2 = am.gameObject;
-        Vector3 dirToTarget = gameObject2.transform.position - gameObject1.transform.position;
-        Vector3 dirToMe = gameObject1.transform.position - gameObject2.transform.position;
-        float angleToTarget = Vector3.Angle(gameObject1.transform.forward, dirToTarget);
-        float angleToMe = Vector3.Angle(gameObject2.transform.forward, dirToMe);
-        float facingAngle = Vector3.Angle(gameObject1.transform.forward, gameObject2.transform.forward);
+        GameObject attacker = weapon.wm.am.gameObject;
+        GameObject defender = am.gameObject;
+        Vector3 dirToTarget = defender.transform.position - attacker.transform.position;
+        Vector3 dirToMe = attacker.transform.position - defender.transform.position;
+        float angleToTarget = Vector3.Angle(attacker.transform.forward, dirToTarget);
+        float angleToMe = Vector3.Angle(defender.transform.forward, dirToMe);
+        float facingAngle = Vector3.Angle(attacker.transform.forward, defender.transform.forward);
         // The hit counts only if the target is within 90 degrees of the attacker's facing.
         bool attackValid = angleToTarget < 90f;
         // Blocking needs the attacker within 45 degrees of the defender's facing and the two
