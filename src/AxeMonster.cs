@@ -58,8 +58,8 @@ public class AxeMonster : EnemyAI
             anim.SetFloat("speed", 0);
             if (target!=null&&!AnimStateTag("attack", "Base Layer"))
             {
-                Vector3 temp = target.transform.position - transform.position;
-                transform.forward = Vector3.Lerp(transform.forward, temp, Time.deltaTime * 10);
+                Vector3 toTarget = target.transform.position - transform.position;
+                transform.forward = Vector3.Lerp(transform.forward, toTarget, Time.deltaTime * 10);
             }
             
             
@@ -164,9 +164,9 @@ public class AxeMonster : EnemyAI
                         return;
                     }
                     // The integer range excludes 4, so this picks 1 to 3.
-                    int temp = Random.Range(1, 4);
-                    anim.SetInteger("attack", temp);
-                    attack4 = temp == 1 ? true : false;
+                    int attack = Random.Range(1, 4);
+                    anim.SetInteger("attack", attack);
+                    attack4 = attack == 1;
                     attackTimer = 0;
                 }
                 else

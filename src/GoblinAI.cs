@@ -46,8 +46,8 @@ public class GoblinAI : EnemyAI
             anim.SetFloat("speed", 0);
             if (target != null && !AnimStateTag("attack", "Base Layer"))
             {
-                Vector3 temp = target.transform.position - transform.position;
-                transform.forward = Vector3.Lerp(transform.forward, temp, Time.deltaTime * 10);
+                Vector3 toTarget = target.transform.position - transform.position;
+                transform.forward = Vector3.Lerp(transform.forward, toTarget, Time.deltaTime * 10);
             }
 
         }

@@ -45,8 +45,8 @@ public class StoneMan : EnemyAI
             anim.SetFloat("speed", 0f);
             if (target != null && !AnimStateTag("attack"))
             {
-                Vector3 vector  = new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z) - transform.position;
-                transform.forward = Vector3.Lerp(transform.forward, vector, Time.deltaTime * 10f);
+                Vector3 toTarget  = new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z) - transform.position;
+                transform.forward = Vector3.Lerp(transform.forward, toTarget, Time.deltaTime * 10f);
             }
         }
         else
@@ -135,8 +135,8 @@ public class StoneMan : EnemyAI
     /// </summary>
     private float Distance()
     {
-        Vector3 vector = target.transform.position;
-        vector.y = transform.position.y;
-        return Vector3.Distance(transform.position, vector);
+        Vector3 tarPos = target.transform.position;
+        tarPos.y = transform.position.y;
+        return Vector3.Distance(transform.position, tarPos);
     }
 }
