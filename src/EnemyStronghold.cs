@@ -22,21 +22,21 @@ public class EnemyStronghold : MonoBehaviour
     {
         // Rounds the player's grade down to tens and adds 1, e.g. 27 gives 21.
         int regular = GameManager._instance.player.GetComponent<ActorManager>().sm.currenGrade / 10 * 10 + 1;
-        int eneng = regular;
+        int enemyGrade = regular;
         foreach (var item in enemyAIs)
         {
             // Each enemy lands 1 to 8 levels above regular, and the reset after each item keeps
             // this from adding up.
-            eneng = eneng + Random.Range(1, 9);
+            enemyGrade = enemyGrade + Random.Range(1, 9);
             // Stats grow with the level gap, e.g. maxHP 100 at grade 1 raised to 25 becomes 100 +
             // 24 × 91 = 2284.
-            item.maxHP = item.maxHP + (int)((eneng - item.grade) * (item.maxHP * 0.91));
+            item.maxHP = item.maxHP + (int)((enemyGrade - item.grade) * (item.maxHP * 0.91));
             item.currentHP = item.maxHP;
-            item.exp = item.exp + (int)((eneng - item.grade) * (item.exp * 1.23));
-            item.ATK = item.ATK + (int)((eneng - item.grade) * (item.ATK * 1.23));
-            item.DEF = item.DEF + (int)((eneng - item.grade) * (item.DEF * 1.23));
-            item.grade = eneng;
-            eneng = regular;
+            item.exp = item.exp + (int)((enemyGrade - item.grade) * (item.exp * 1.23));
+            item.ATK = item.ATK + (int)((enemyGrade - item.grade) * (item.ATK * 1.23));
+            item.DEF = item.DEF + (int)((enemyGrade - item.grade) * (item.DEF * 1.23));
+            item.grade = enemyGrade;
+            enemyGrade = regular;
         }
     }
 
