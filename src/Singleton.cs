@@ -51,7 +51,7 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
     {
         if (instance != null)
         {
-            ((Singleton<T>)Instance).OnCreate();
+            Instance.OnCreate();
         }
         return Instance;
     }

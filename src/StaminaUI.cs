@@ -11,8 +11,7 @@ public class StaminaUI : MonoBehaviour
     }
     private void Update()
     {
-        // The cast keeps the ratio fractional if the stamina fields are integers.
-        slider.fillAmount = (float)sm.currentStamina/sm.maxStamina;
+        slider.fillAmount = sm.currentStamina/sm.maxStamina;
         // The bar hides itself at full stamina. UIManager shows it again below max.
         if (sm.currentStamina == sm.maxStamina) {
             gameObject.SetActive(false);
