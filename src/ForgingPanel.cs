@@ -13,7 +13,7 @@ public class ForgingPanel : Panel
     JSONObject formualData;
     List<Formula> formulaList;//装有所有公式的集合，玩家放入物品后遍历集合找与其物品相关的公式
 
-    bool isHides;
+    bool isOpen;
 
     /// <summary>
     /// Recipes are parsed in Awake, so they exist before Start or any opening of the panel.
@@ -39,14 +39,14 @@ public class ForgingPanel : Panel
     }
 
     /// <summary>
-    /// Toggle: each call flips isHides. Opening registers the panel in OPpanelList. Closing returns
+    /// Toggle: each call flips isOpen. Opening registers the panel in OPpanelList. Closing returns
     /// unforged materials to the bag and then unregisters it.
     /// </summary>
     public override void HidePanel()
     {
-        isHides = !isHides;
+        isOpen = !isOpen;
         //开启面板，将其添加进：打开面板容器中
-        if(isHides)
+        if(isOpen)
         {
             UIManager._instance.OPpanelList.Add(this);
         }
@@ -76,7 +76,7 @@ public class ForgingPanel : Panel
             }
             UIManager._instance.OPpanelList.Remove(this);
         }
-        gameObject.SetActive(isHides);
+        gameObject.SetActive(isOpen);
         // SetSetting receives true while any panel is still open.
         GameManager._instance.SetSetting(UIManager._instance.OPpanelList.Count > 0);
     }
