@@ -30,7 +30,7 @@ public class ToolTip : MonoBehaviour
     /// <summary>
     /// The position is local to the parent. UIManager passes canvas-local points.
     /// </summary>
-    public void SetLocalPotion(Vector2 pos)
+    public void SetLocalPosition(Vector2 pos)
     {
         transform.localPosition = pos;
     }

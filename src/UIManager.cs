@@ -180,7 +180,7 @@ public class UIManager : MonoBehaviour
                 //计算鼠标相对位置
                 Vector2 pos;
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, Input.mousePosition, null, out pos);
-                toolTip.SetLocalPotion(pos + new Vector2(25f, -25f));
+                toolTip.SetLocalPosition(pos + new Vector2(25f, -25f));
             }
             //丢弃物品
             if (isPickItem && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject() )
