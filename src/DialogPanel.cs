@@ -74,10 +74,10 @@ public class DialogPanel : MonoBehaviour
                     break;
                 case 3:
                     // 重新显示交互按钮，并开启角色输入
-                    Transform btnmUI = transform.parent.Find("btnUI(Clone)");
-                    if (btnmUI != null)
+                    Transform btnUI = transform.parent.Find("btnUI(Clone)");
+                    if (btnUI != null)
                     {
-                        btnmUI.gameObject.SetActive(true);
+                        btnUI.gameObject.SetActive(true);
                     }
                     GameManager._instance.player.GetComponent<UserInput>().AlInput = true;
                     break;

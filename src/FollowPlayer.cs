@@ -51,8 +51,8 @@ public class FollowPlayer : MonoBehaviour
         distance = Mathf.Clamp(distance, minDistance, maxDistance);
         // The goal sits distance units behind the player along rota, e.g. 2.5 units back at the
         // default.
-        Vector3 temVector3 = rota * new Vector3(0, 0, -distance) + player.transform.position;
-        transform.position = Vector3.Lerp(transform.position, temVector3, Time.deltaTime * speed);
+        Vector3 goal = rota * new Vector3(0, 0, -distance) + player.transform.position;
+        transform.position = Vector3.Lerp(transform.position, goal, Time.deltaTime * speed);
 
         // The offset is refreshed after smoothing, so the next frame starts from where the camera
         // really is.

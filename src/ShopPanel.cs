@@ -43,17 +43,17 @@ public class ShopPanel : Panel, IPointerDownHandler
     //出售物品
     private void SellItem()
     {
-        int num = UIManager._instance.pickItem.Amount;
+        int amount = UIManager._instance.pickItem.Amount;
         // Holding Left Shift sells one item, not the whole stack. Example: 5 held at SellPrice 20
         // gives 100 coins, or 20 with Shift.
         if (Input.GetKey(KeyCode.LeftShift))
         {
-            num = 1;
+            amount = 1;
         }
         //添加金币
-        UIManager._instance.bp.AddCoin(num * UIManager._instance.pickItem.Item.SellPrice);
+        UIManager._instance.bp.AddCoin(amount * UIManager._instance.pickItem.Item.SellPrice);
         //移除物品
-        UIManager._instance.RemoveOneItem(num, isNotProps: true);
+        UIManager._instance.RemoveOneItem(amount, isNotProps: true);
     }
     public int[] itemArray;
     public Text coinText;
