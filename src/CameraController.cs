@@ -6,7 +6,7 @@ public class CameraController : MonoBehaviour
     GameObject playerHandle;
     GameObject cameraHandle;
     GameObject playerModel;
-    GameObject minCamera;
+    GameObject mainCamera;
     float tempEulerX;
     //冲刺时瞬移问题
     Vector3 tempModelEuler;
@@ -33,7 +33,7 @@ public class CameraController : MonoBehaviour
         //小技巧，让我们能够获取模型物体
         playerModel = playerHandle.transform.Find("Model").gameObject; ;
         //小技巧，让我们能够获取Main Camera
-        minCamera = Camera.main.gameObject;
+        mainCamera = Camera.main.gameObject;
 
         Cursor.lockState = CursorLockMode.Locked;
     }
@@ -56,8 +56,8 @@ public class CameraController : MonoBehaviour
         // Turning the player handle also turns the model, so its saved world rotation is put back
         // and only the view orbits.
         playerModel.transform.eulerAngles = tempModelEuler;
-        minCamera.transform.position = transform.position;
-        minCamera.transform.eulerAngles = transform.eulerAngles;
+        mainCamera.transform.position = transform.position;
+        mainCamera.transform.eulerAngles = transform.eulerAngles;
         //localEulerAngles 即物体根与物体之间的角度
         //eulerAngles 单纯是物体角度
     }
